@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CFX_AutoRotate : MonoBehaviour 
+{
+	
+	public Vector3 rotation;
+	public Space space = Space.Self;
+
+	void Update()
+	{
+		// rotation is in degrees per second, applied in space.
+		transform.Rotate(rotation*Time.deltaTime,space);
+	}
+}

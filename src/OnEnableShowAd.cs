@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnEnableShowAd : MonoBehaviour {
+
+	void OnEnable () {
+        Adman.instance.ShowInterstitial();
+	}
+
+}
