@@ -153,7 +153,7 @@ public class RewardManager : MonoBehaviour
 
 			foreach (SlotManager s in SlotManager.slotList)
 			{                
-				if (s.slotState == SlotManager.SlotStates.Empty)
+				if (s.slotState == SlotManager.slotStates.Empty)
 				{
                     extraCoins = 0;
                     s.FillSlot(rewardData.pack);
