@@ -109,7 +109,7 @@ public class SentencesReader : MonoBehaviour {
 	//Get the translation from the file
 	public string Translation(int idPhrase, int _idLanguage = -1) {
 		string phrase;
-		string[] phraseSplit = new string[wordList.Count];
+		string[] phraseSplit = new string[0];
 		string translation = string.Empty;
 
 		int idLang = 0;

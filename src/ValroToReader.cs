@@ -55,6 +55,7 @@ public class ValroToReader : MonoBehaviour {
 	private GoSheets go;
 	//Sheet
 	private readonly string masterUrlSheet = "https://docs.google.com/spreadsheets/d/YOUR_SHEET_ID/export?format=tsv&id=YOUR_SHEET_ID&gid=0";
+	public string alternativeUrlSheet = string.Empty;
 
 	//Cell positions
 	private readonly AdmanReader.Position version_pos = new AdmanReader.Position(2,1);
@@ -187,7 +188,9 @@ public class ValroToReader : MonoBehaviour {
 	void GetCell(AdmanReader.Position pos) {
 		// Requests go out asynchronously; the answer arrives in OnGetCell with the row and column
 		// that were asked for.
-		go.GetCell(masterUrlSheet, pos.column, pos.row, OnGetCell);
+		// An empty alternativeUrlSheet falls back to the master sheet.
+		string urlSheet = (alternativeUrlSheet == string.Empty) ? masterUrlSheet : alternativeUrlSheet;
+		go.GetCell(urlSheet, pos.column, pos.row, OnGetCell);
 	}
 
 

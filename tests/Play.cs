@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,13 +21,7 @@ public abstract class Play
     }
 
     /// <summary>An inactive object with these components, for the test to set up and activate.</summary>
-    protected static GameObject Inactive(string name, params Type[] components)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        foreach (Type type in components) go.AddComponent(type);
-        return go;
-    }
+    protected static GameObject Inactive(string name, params Type[] components) { return BootScene.Inactive(name, components); }
 
     /// <summary>A component on a new object, set up while inactive and then activated.</summary>
     protected static T Make<T>(Action<T> setup = null, params Type[] others) where T : Component
@@ -48,4 +44,24 @@ public abstract class Play
     }
 
     protected static bool Logged(string text) { return EngineHost.log.Exists(line => line.Contains(text)); }
+
+    /// <summary>A TSV sheet on this machine, its first row as wide as width; cells are (row, column, value) from 1.</summary>
+    protected static string Sheet(int width, IEnumerable<(int row, int column, string value)> cells)
+    {
+        var grid = new List<string[]>();
+        foreach (var cell in cells)
+        {
+            while (grid.Count < cell.row) grid.Add(new string[width]);
+            grid[cell.row - 1][cell.column - 1] = cell.value;
+        }
+        string path = Path.Combine(Application.persistentDataPath, Guid.NewGuid().ToString("N") + ".tsv");
+        File.WriteAllText(path, string.Join("\n", grid.Select(row => string.Join("\t", row))));
+        return new Uri(path).AbsoluteUri;
+    }
+
+    /// <summary>The cells of one column read downward from firstRow.</summary>
+    protected static IEnumerable<(int row, int column, string value)> Column(int column, int firstRow, params string[] values)
+    {
+        return values.Select((value, i) => (firstRow + i, column, value));
+    }
 }

@@ -42,7 +42,7 @@ namespace UnityEngine
         /// <summary>Adds a scene to the build, in build order, with the code that creates its objects.</summary>
         public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 
-        /// <summary>Destroys every object and forgets scenes, time, input, the log and the signed-in user; saved data is kept on disk.</summary>
+        /// <summary>Destroys every object and forgets scenes, time, input, the network state, the log and the signed-in user; saved data is kept on disk.</summary>
         public static void Reset()
         {
             foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
@@ -50,6 +50,7 @@ namespace UnityEngine
             scenes.Clear(); pendingScene = null; sceneName = string.Empty;
             Time.time = 0f; Time.deltaTime = 0f; Time.timeScale = 1f; frameCount = 0;
             click = null; keysHeld.Clear(); keysDown.Clear(); axes.Clear();
+            internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             log.Clear();
             PlayerPrefs.Reload();
             EasyMobile.GameServices.user = null;
