@@ -23,7 +23,14 @@ public static class BootScene
         GameObject purchases = Inactive("InAppPurchaseManager", typeof(InAppPurchaseManager), typeof(OnGetProduct));
         GameObject message = Inactive("Message", typeof(Text), typeof(AdmanMsgSetter));
 
-        foreach (GameObject go in new[] { adman, sentences, admanReader, valroToReader, analytics, services, purchases, message }) go.SetActive(true);
+        // The readers sit under Adman, which outlives the boot scene, so a read still going on when
+        // MainMenu loads is finished.
+        admanReader.transform.SetParent(adman.transform);
+        valroToReader.transform.SetParent(adman.transform);
+
+        foreach (GameObject go in new[] { adman, sentences, analytics, services, purchases, message }) go.SetActive(true);
+        admanReader.SetActive(true);
+        valroToReader.SetActive(true);
     }
 
     public static GameObject Inactive(string name, params Type[] components)

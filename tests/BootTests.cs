@@ -12,19 +12,9 @@ public class BootTests : Play, IDisposable
 {
     readonly List<string> lines = new List<string>();
 
-    static string AdmanSheet(int version, string time, string[] banner, string[] rewarded, string[] fullScreen)
-    {
-        var cells = new List<(int, int, string)> { (1, 10, "full screen"), (2, 1, version.ToString()), (2, 3, time) };
-        return Sheet(10, cells.Concat(Column(4, 5, banner.Append("VIH").ToArray()))
-            .Concat(Column(7, 5, rewarded.Append("VIH").ToArray())).Concat(Column(10, 5, fullScreen.Append("VIH").ToArray())));
-    }
-
     void Boot(string admanSheet)
     {
-        string valroTo = Sheet(12, new[] { (2, 1, "1"), (2, 3, "end"), (2, 4, "end"), (2, 8, "end"), (2, 10, "end"), (2, 12, "end") });
-        EngineHost.RegisterScene("Initialize", () => BootScene.Build(admanSheet, valroTo));
-        EngineHost.RegisterScene("MainMenu", () => { });
-        SceneManager.LoadScene("Initialize");
+        Boot(admanSheet, ValroToSheet());
         Adman.OnSendMsg += lines.Add;
     }
 

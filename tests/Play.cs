@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The game keeps static state, so test classes must not run side by side.
@@ -63,5 +64,35 @@ public abstract class Play
     protected static IEnumerable<(int row, int column, string value)> Column(int column, int firstRow, params string[] values)
     {
         return values.Select((value, i) => (firstRow + i, column, value));
+    }
+
+    protected static string AdmanSheet(int version, string time, string[] banner, string[] rewarded, string[] fullScreen)
+    {
+        var cells = new List<(int, int, string)> { (1, 10, "full screen"), (2, 1, version.ToString()), (2, 3, time) };
+        return Sheet(10, cells.Concat(Column(4, 5, banner.Append("VIH").ToArray()))
+            .Concat(Column(7, 5, rewarded.Append("VIH").ToArray())).Concat(Column(10, 5, fullScreen.Append("VIH").ToArray())));
+    }
+
+    /// <summary>A cross-promotion sheet with one ad, whose texture is not to be had.</summary>
+    protected static string ValroToSheet()
+    {
+        string link = "https://play.google.com/store/apps/details?id=com.example.puzzle";
+        return Sheet(12, new[] { (2, 1, "1") }.Concat(Column(3, 2, "10", "end")).Concat(Column(4, 2, "10", "end"))
+            .Concat(Column(8, 2, "file:///nonexistent.png", "end")).Concat(Column(10, 2, link, "end")).Concat(Column(12, 2, link, "end")));
+    }
+
+    /// <summary>Registers the boot scene with these sheets and an empty MainMenu, and loads the boot scene.</summary>
+    protected static void Boot(string admanSheet, string valroToSheet)
+    {
+        EngineHost.RegisterScene("Initialize", () => BootScene.Build(admanSheet, valroToSheet));
+        EngineHost.RegisterScene("MainMenu", () => { });
+        SceneManager.LoadScene("Initialize");
+    }
+
+    /// <summary>The boot played through to MainMenu, with these ad lists and cooldown.</summary>
+    protected static void Booted(string[] banner, string[] rewarded, string[] fullScreen, string time = "30", string valroToSheet = null)
+    {
+        Boot(AdmanSheet(1, time, banner, rewarded, fullScreen), valroToSheet ?? ValroToSheet());
+        Seconds(1f);
     }
 }
