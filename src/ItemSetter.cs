@@ -152,6 +152,11 @@ public class ItemSetter : MonoBehaviour
 
         foreach( ItemInfo item in GuiManager.items )
         {
+            if( item.selected == true )
+            {
+                itemInfo = item;
+                break;
+            }
         }
 
         return itemInfo;
@@ -163,6 +168,11 @@ public class ItemSetter : MonoBehaviour
 
         foreach( ItemInfo item in GuiManager.items )
         {
+            if( item.selected == true )
+            {
+                itemInfo = item;
+                break;
+            }
         }
 
         return itemInfo;

@@ -81,6 +81,10 @@ public class QuickStageSetter : MonoBehaviour {
 	}
 
 	private void GameSetup(){
+		// A quick match is set up as a championship one, in its own game mode.
+		GuiManager.SelectRandomCPU ();
+		RoundManager.InitCombat ();
+		GuiManager.currentGameMode = GuiManager.GameModes.QuickRace;
 		loadingPanel.SetActive (true);
 	}
 }

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // The game keeps static state, so test classes must not run side by side.
@@ -19,6 +21,8 @@ public abstract class Play
     {
         EngineHost.persistentDataPath = Path.Combine(Path.GetTempPath(), "boxing-tests", Guid.NewGuid().ToString("N"));
         EngineHost.Reset();
+        // The boot scene's AnalyticsManager outlives it, so every scene has one.
+        Make<AnalyticsManager>();
     }
 
     /// <summary>An inactive object with these components, for the test to set up and activate.</summary>
@@ -34,6 +38,33 @@ public abstract class Play
         return component;
     }
 
+    /// <summary>
+    /// Like Make, with every widget and panel field the setup leaves empty given a new one, as the
+    /// scene holds it: a panel starts inactive, a widget sits under a parent, a button carries an
+    /// Image and a child Text, and an Image carries a Button.
+    /// </summary>
+    protected static T Wired<T>(Action<T> setup = null, params Type[] others) where T : Component
+    {
+        return Make<T>(component =>
+        {
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+                if (ReferenceEquals(field.GetValue(component), null)) field.SetValue(component, Part(field.FieldType, field.Name));
+            if (setup != null) setup(component);
+        }, others);
+    }
+
+    static object Part(Type type, string name)
+    {
+        if (type == typeof(GameObject)) return Inactive(name);
+        if (!typeof(Graphic).IsAssignableFrom(type) && !typeof(Selectable).IsAssignableFrom(type)) return null;
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(new GameObject(name + "Parent").transform);
+        Component part = go.AddComponent(type);
+        if (part is Button) new GameObject(name + "Label", typeof(Text)).transform.SetParent(go.AddComponent<Image>().transform);
+        if (part is Image) go.AddComponent<Button>();
+        return part;
+    }
+
     protected static void Frames(int count = 1, float step = 1f / 60f)
     {
         for (int i = 0; i < count; i++) EngineHost.Frame(step);
@@ -45,6 +76,8 @@ public abstract class Play
     }
 
     protected static bool Logged(string text) { return EngineHost.log.Exists(line => line.Contains(text)); }
+
+    protected static void NoErrors() { Assert.Equal(new string[0], EngineHost.log.FindAll(line => line.StartsWith("Error"))); }
 
     /// <summary>A TSV sheet on this machine, its first row as wide as width; cells are (row, column, value) from 1.</summary>
     protected static string Sheet(int width, IEnumerable<(int row, int column, string value)> cells)

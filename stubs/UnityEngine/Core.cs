@@ -126,7 +126,8 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            download = url.StartsWith("file://") ? Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)) : client.GetByteArrayAsync(url);
+            try { download = url.StartsWith("file://") ? Task.FromResult(File.ReadAllBytes(new Uri(url).LocalPath)) : client.GetByteArrayAsync(url); }
+            catch (Exception e) { download = Task.FromException<byte[]>(e); }
             download.ContinueWith(t => { }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
