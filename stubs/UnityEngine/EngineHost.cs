@@ -262,7 +262,7 @@ namespace UnityEngine
                 if (copy is Component component)
                     foreach (FieldInfo field in AllFields(component.GetType()))
                         if (field.GetValue(component) is Object value && map.TryGetValue(value, out Object mapped)) field.SetValue(component, mapped);
-            if (clone.activeSelf) ChangeActive(clone, true);
+            clone.SetActive(source.activeSelf);
             return original is Component ? map[original] : clone;
         }
 
