@@ -16,8 +16,6 @@ public class FightTests : Play
     static Text cpuName;
     readonly List<string> said = new List<string>();
 
-    static List<T> Several<T>(int count) where T : Component { return Enumerable.Range(0, count).Select(i => Wired<T>()).ToList(); }
-
     static void Press(KeyCode key)
     {
         EngineHost.SetKey(key, true);

@@ -53,6 +53,8 @@ public abstract class Play
         }, others);
     }
 
+    protected static List<T> Several<T>(int count) where T : Component { return Enumerable.Range(0, count).Select(i => Wired<T>()).ToList(); }
+
     static object Part(Type type, string name)
     {
         if (type == typeof(GameObject)) return Inactive(name);

@@ -9,8 +9,6 @@ public class ShopTests : Play
 {
     static BoosterPackInfo Pack(string id) { return GuiManager.GetBoosterPackById(id); }
 
-    static List<T> Several<T>(int count) where T : Component { return Enumerable.Range(0, count).Select(i => Wired<T>()).ToList(); }
-
     static int CardsOwned() { return GuiManager.cards.Sum(c => c.amount); }
 
     [Fact]

@@ -48,7 +48,7 @@ namespace UnityEngine
         public static int height { get { return 1920; } }
     }
 
-    public enum KeyCode { None, C, E, Q, X, Z }
+    public enum KeyCode { C, E, Q, X, Z }
 
     /// <summary>Reads what the host fed through EngineHost.</summary>
     public static class Input
@@ -222,7 +222,6 @@ namespace UnityEngine
         public bool mute;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class Camera : Behaviour

@@ -249,12 +249,6 @@ namespace UnityEngine
         #region Instantiate
         internal static Object Clone(Object original)
         {
-            if (original is ScriptableObject)
-            {
-                Object copy = original.CloneShallow();
-                Call(copy, "OnEnable");
-                return copy;
-            }
             GameObject source = original is Component c ? c.gameObject : (GameObject)original;
             var map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(source, null, map);
