@@ -13,7 +13,9 @@ public class FightTests : Play
     static RevivalTap revival;
     static EndPanelSetter endPanel;
     static GameObject camera, inputs;
-    static Text cpuName;
+    static Text cpuName, timer;
+    static Image cpuLife, playerEnergy;
+    static AudioSource announcer;
     readonly List<string> said = new List<string>();
 
     static void Press(KeyCode key)
@@ -61,9 +63,10 @@ public class FightTests : Play
         camera = Make<ShakeGO>(s => { s.tag = "MainCamera"; s.duration = 0.3f; s.magnitude = 0.2f; s.transform.position = new Vector3(0, 2, -6); }, typeof(Camera)).gameObject;
         player = Boxer("Boxer", -1f);
         cpu = Boxer("BoxerCPU", 1f);
-        Make<AudioRounds>(a => { a.fight = Clip("fight"); a.round1 = Clip("round1"); a.round2 = Clip("round2"); a.round3 = Clip("round3"); }, typeof(AudioSource));
+        announcer = Make<AudioRounds>(a => { a.fight = Clip("fight"); a.round1 = Clip("round1"); a.round2 = Clip("round2"); a.round3 = Clip("round3"); }, typeof(AudioSource)).GetComponent<AudioSource>();
         Wired<RoundMsg>();
         ClockInGame clock = Make<TimerSetter>(t => t.GetComponent<ClockInGame>().secs = 40, typeof(Text), typeof(ClockInGame)).GetComponent<ClockInGame>();
+        timer = clock.GetComponent<Text>();
         GameObject revivalPanel = Inactive("Revival", typeof(Button));
         round = Wired<RoundSetter>(r => { r.player = player; r.cpu = cpu; r.clock = clock; r.playerBalls = Several<Toggle>(2); r.cpuBalls = Several<Toggle>(2); r.revivalPanel = revivalPanel; });
         revival = revivalPanel.AddComponent<RevivalTap>();
@@ -73,8 +76,10 @@ public class FightTests : Play
         Make<NoStaminaMsg>(n => n.msg = Inactive("NoStamina"));
         foreach (BoxerController boxer in new[] { player, cpu })
         {
-            Make<LifeBar>(l => l.boxer = boxer, typeof(Image));
-            Make<EnergyBar>(e => e.boxer = boxer, typeof(Image));
+            Image life = Make<LifeBar>(l => l.boxer = boxer, typeof(Image)).GetComponent<Image>();
+            Image energy = Make<EnergyBar>(e => e.boxer = boxer, typeof(Image)).GetComponent<Image>();
+            if (boxer.isCPU) cpuLife = life;
+            else playerEnergy = energy;
             cpuName = Make<InGameNameSetter>(n => n.isCPU = boxer.isCPU, typeof(Text)).GetComponent<Text>();
         }
         inputs = new GameObject("Inputs");
@@ -110,9 +115,10 @@ public class FightTests : Play
     [Fact]
     public void BoxersFightWithTheirStatsKeysAndEnergyAndTheCpuWalksInToAttack()
     {
+        GuiManager.rank = 4;
         StartFight();
         Assert.Equal(GuiManager.items[0].life, player.life);
-        Assert.Equal(GuiManager.items[1].life + 100, cpu.life);
+        Assert.Equal(GuiManager.items[1].life + 100 + 4 * 5, cpu.life);
         Assert.Equal(GuiManager.items[0].move1.damageBonus + 2, player.move1.damageBonus);
         Assert.Equal("BLUE BOXER", cpuName.text);
         Assert.True(cpu.dto.gameObject.activeSelf);
@@ -128,6 +134,8 @@ public class FightTests : Play
         Press(KeyCode.Z);
         Assert.True(Anim(player).GetBool("JabLeft"));
         Assert.InRange(player.currentEnergy, 900, 905);
+        Frames();
+        Assert.Equal((float)player.currentEnergy / player.energy, playerEnergy.fillAmount);
         Press(KeyCode.E);
         Assert.True(player.dodgeFront && Anim(player).GetBool("DodgeFront"));
         EngineHost.SetKey(KeyCode.Q, true);
@@ -159,6 +167,8 @@ public class FightTests : Play
 
         events.OnClimax((int)BoxerController.Sides.Left);
         Assert.Equal(life - player.damage - bonus, cpu.currentLife);
+        Frames();
+        Assert.Equal((float)cpu.currentLife / cpu.life, cpuLife.fillAmount);
         Assert.True(Anim(cpu).GetBool("PunchedLeft"));
         Assert.Equal("hurt", cpu.GetComponent<AudioSource>().clip.name);
         Assert.Equal("hit", player.GetComponent<AudioSource>().clip.name);
@@ -199,6 +209,8 @@ public class FightTests : Play
     {
         StartFight();
         Assert.Equal(new[] { "ROUND 1", "FIGHT" }, said);
+        Assert.Equal("fight", announcer.clip.name);
+        Assert.InRange(int.Parse(timer.text), 36, 40);
         Assert.True(inputs.activeSelf);
         cpu.DoDamage(cpu.life);
         Frames();

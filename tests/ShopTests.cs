@@ -105,10 +105,11 @@ public class ShopTests : Play
         Assert.Equal("3h", popUp.timeText.text);
         Assert.Equal("x6", popUp.cardsText.text);
         popUp.actionButton.onClick.Invoke();
-        Frames();
+        Frames(2);
         Assert.True(setter.workingSkin.activeSelf);
         Assert.True(Logged("scheduled") && Logged("Your research is ready!"));
         Assert.Equal("180", setter.priceText.text);
+        Assert.Equal("180", popUp.openNowPrice.text);
         Assert.StartsWith("02:59:", setter.timeText.text);
 
         GuiManager.hardCoins = 200;
