@@ -36,8 +36,7 @@ namespace UnityEngine
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static Vector3 mousePosition;
 
-        public static string activeSceneName { get { return sceneName; } }
-        public static int activeSceneIndex { get { return scenes.FindIndex(s => s.Key == sceneName); } }
+        internal static int activeSceneIndex { get { return scenes.FindIndex(s => s.Key == sceneName); } }
 
         /// <summary>Adds a scene to the build, in build order, with the code that creates its objects.</summary>
         public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
@@ -134,17 +133,16 @@ namespace UnityEngine
         #endregion
 
         #region Life cycle
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            string key = type.FullName + ":" + name;
-            if (!methods.TryGetValue(key, out MethodInfo method))
+            if (!methods.TryGetValue((type, name), out MethodInfo method))
             {
                 for (Type t = type; t != null && method == null; t = t.BaseType)
                     method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                         .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
-                methods[key] = method;
+                methods[(type, name)] = method;
             }
             return method;
         }

@@ -20,7 +20,7 @@ namespace UnityEngine.SceneManagement
     {
         public static void LoadScene(string sceneName) { EngineHost.LoadScene(sceneName); }
         public static void LoadScene(int sceneBuildIndex) { EngineHost.LoadScene(sceneBuildIndex); }
-        public static Scene GetActiveScene() { return new Scene { name = EngineHost.activeSceneName, buildIndex = EngineHost.activeSceneIndex }; }
+        public static Scene GetActiveScene() { return new Scene { name = EngineHost.sceneName, buildIndex = EngineHost.activeSceneIndex }; }
     }
 }
 
