@@ -181,7 +181,7 @@ public class Adman : MonoBehaviour
 
         for (int i = 0; i < AdmanReader.instance.bannerMediation.Count; i++) 
         {
-            HideBannerNetwork(AdmanReader.instance.bannerMediation[i]);
+            currentBanner = HideBannerNetwork(AdmanReader.instance.bannerMediation[i]);
         }
     }
     /// <summary>

@@ -62,7 +62,7 @@ public class AdmanButtons : MonoBehaviour
         }
     }
     /// <summary>
-    /// This forces admob and skips the cooldown.
+    /// These force admob or unity ads and skip the cooldown.
     /// </summary>
     public void ShowNetworkA()
     {
@@ -70,6 +70,6 @@ public class AdmanButtons : MonoBehaviour
     }
     public void ShowNetworkB()
     {
-
+        Adman.instance.ShowInterstitial(AdmanReader.networks.unityAds, true);
     }
 }

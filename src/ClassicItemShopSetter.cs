@@ -29,13 +29,13 @@ public class ClassicItemShopSetter : MonoBehaviour
     void OnEnable()
     {
         SetSkin();
-        // Redrawn on coin changes so the price turns red or white as the balance moves.
-        GuiManager.OnChangeCoins += SetSkin;
+        // Redrawn on hard coin changes so the price turns red or white as the balance moves.
+        GuiManager.OnChangeHardCoins += SetSkin;
     }
 
     void OnDisable()
     {
-        GuiManager.OnChangeCoins -= SetSkin;
+        GuiManager.OnChangeHardCoins -= SetSkin;
     }
     #endregion
 

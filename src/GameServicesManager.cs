@@ -86,6 +86,7 @@ public class GameServicesManager : MonoBehaviour {
 		if (GameServices.IsInitialized () && isConnected) {
 			GameServices.SignOut();
 		}
+        isConnected = false;
         PlayerPrefs.SetInt("GSLogin",0);
 	}
 

@@ -157,8 +157,8 @@ public static class GuiManager
 
 		if(playerPx >= nextLevelPx)
 		{
-			playerPx -= nextLevelPx;
 			playerLevel ++;
+			playerPx -= nextLevelPx;
 		}
 	}
 

@@ -112,6 +112,12 @@ public class ItemSetter : MonoBehaviour
     #region Local Methods
     void SetSkin()
     {
+        if( isMainA )
+            item = GetSelectedBike();
+        else
+            if( isMainB )
+                item = GetSelectedRider();
+
         icon.sprite = item.icon;
 
         // Main entries always read "Selected"; others read "Locked" or "Use".

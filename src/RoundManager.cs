@@ -56,6 +56,7 @@ public static class RoundManager
         revival = false;
         RevivalTap.attempts = 0;
         currentTime = System.TimeSpan.Zero;
+        stop = true;
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ public class SlotPopUpSetter : MonoBehaviour {
 		// The action button exists only in Claim ("Open") and Start ("Start"); Working shows the
 		// open-now button instead.
 		actionButton.gameObject.SetActive (slot.slotState == SlotManager.slotStates.Claim || slot.slotState == SlotManager.slotStates.Start);
-		actionButton.GetComponentInChildren<Text> ().text = slot.slotState == SlotManager.slotStates.Claim ? "Open" : "Start";
+		actionButton.GetComponentInChildren<Text> (true).text = slot.slotState == SlotManager.slotStates.Claim ? "Open" : "Start";
 		openNowButton.transform.parent.gameObject.SetActive (slot.slotState == SlotManager.slotStates.Working);
 		// The timer row is hidden once the pack can be claimed.
 		timeText.transform.parent.gameObject.SetActive (slot.slotState != SlotManager.slotStates.Claim);

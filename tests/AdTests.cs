@@ -10,7 +10,7 @@ using Xunit;
 public class AdTests : Play
 {
     [Fact]
-    public void ShowBannerWalksTheBannerListToAdmobAndHideBannerHidesIt()
+    public void ShowBannerWalksTheBannerListToAdmobAndHideBannerHidesItUntilShownAgain()
     {
         Booted(new[] { "unityAds", "admob" }, new[] { "admob" }, new[] { "admob" });
         GameObject banner = Make<ShowBanner>().gameObject;
@@ -19,10 +19,13 @@ public class AdTests : Play
         Assert.True(Logged("EasyMobile shows a AdMob banner"));
         banner.SetActive(false);
         Assert.True(Logged("EasyMobile hides the AdMob banner"));
+        Assert.Equal(AdmanReader.networks.none, Adman.instance.GetCurrentBanner());
+        banner.SetActive(true);
+        Assert.Equal(2, EngineHost.log.Count(line => line.Contains("EasyMobile shows a AdMob banner")));
     }
 
     [Fact]
-    public void InterstitialsWaitOutTheCooldownShowTheCrossPromotionFirstAndStopWithNoAds()
+    public void InterstitialsWaitOutTheCooldownUnlessForcedShowTheCrossPromotionFirstAndStopWithNoAds()
     {
         Booted(new[] { "admob" }, new[] { "admob" }, new[] { "admob" }, time: "5");
         GameObject ad = Make<OnEnableShowAd>().gameObject;
@@ -38,6 +41,8 @@ public class AdTests : Play
         Seconds(5f);
         reshow();
         Assert.True(Logged("EasyMobile shows a AdMob interstitial"));
+        Make<AdmanButtons>().ShowNetworkB();
+        Assert.True(Logged("Show Interstitial, label=UnityAds"));
 
         SerializationManager.SaveFile("topsecret", true);
         Seconds(5f);

@@ -103,7 +103,6 @@ public class FightTests : Play
         GuiManager.currentCPU = GuiManager.items[1];
         GuiManager.currentGameMode = GuiManager.GameModes.Championship;
         RoundManager.InitCombat();
-        RoundManager.stop = true;
         EngineHost.RegisterScene("NoobTournament", BuildStage);
         SceneManager.LoadScene("NoobTournament");
         Seconds(2.8f);
@@ -321,5 +320,7 @@ public class FightTests : Play
         Frames();
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        RoundManager.InitCombat();
+        Assert.True(RoundManager.stop);
     }
 }

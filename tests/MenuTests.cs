@@ -31,8 +31,10 @@ public class MenuTests : Play
         Assert.Equal(0.5f, bar.fillAmount);
 
         GuiManager.playerPx += 40;
-        Assert.Equal("2", level.text);
-        Assert.Equal(10, GuiManager.playerPx);
+        Assert.Equal(new[] { "2", "10/143" }, new[] { level.text, px.text });
+
+        GuiManager.playerPx += 400;
+        Assert.Equal(new[] { "4", "26/349" }, new[] { level.text, px.text });
     }
 
     [Fact]
@@ -104,7 +106,7 @@ public class MenuTests : Play
     {
         ItemSetter first = Wired<ItemSetter>(s => s.item = Boxer(0)), second = Wired<ItemSetter>(s => s.item = Boxer(1));
         ItemSetter mainA = Wired<ItemSetter>(s => { s.item = Boxer(0); s.isMainA = true; });
-        Wired<ItemSetter>(s => { s.item = Boxer(0); s.isMainB = true; s.cardSetters = Cards(4); });
+        ItemSetter mainB = Wired<ItemSetter>(s => { s.item = Boxer(0); s.isMainB = true; s.cardSetters = Cards(4); });
         Make<StatsSetter>();
         Frames();
         NoErrors();
@@ -117,6 +119,7 @@ public class MenuTests : Play
         Assert.Same(Boxer(1), ItemSetter.GetSelectedBike());
         Assert.Same(Boxer(1), ItemSetter.GetSelectedRider());
         Assert.Equal("Use", second.buttonText.text);
+        Assert.Same(Boxer(1).cards[0], mainB.cardSetters[0].card);
     }
 
     [Fact]

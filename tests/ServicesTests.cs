@@ -7,7 +7,7 @@ using Xunit;
 public class ServicesTests : Play
 {
     [Fact]
-    public void GameServicesSignInByThemselvesAndReportOnlyWhenConnected()
+    public void GameServicesSignInByThemselvesReportOnlyWhenConnectedAndTheButtonLogsOutAndBackIn()
     {
         GameServicesManager.isConnected = false;
         Booted(new[] { "admob" }, new[] { "admob" }, new[] { "admob" });
@@ -32,7 +32,11 @@ public class ServicesTests : Play
 
         buttons.ButtonLogInOut();
         Assert.True(Logged("GameServices signed out"));
+        Assert.False(GameServicesManager.isConnected);
         Assert.Equal(0, PlayerPrefs.GetInt("GSLogin"));
+        buttons.ButtonLogInOut();
+        Assert.True(GameServicesManager.isConnected);
+        Assert.Equal(1, PlayerPrefs.GetInt("GSLogin"));
     }
 
     [Fact]

@@ -51,16 +51,19 @@ public class ShopTests : Play
     }
 
     [Fact]
-    public void ClassicItemShopSetterTradesGoldForEnergyRefills()
+    public void ClassicItemShopSetterTradesGoldForEnergyRefillsAndRedsAnUnaffordablePrice()
     {
         GuiManager.hardCoins = 8;
-        Button button = Wired<ClassicItemShopSetter>(c => { c.amount = 2; c.price = 5; }, typeof(Button)).GetComponent<Button>();
+        ClassicItemShopSetter offer = Wired<ClassicItemShopSetter>(c => { c.amount = 2; c.price = 5; }, typeof(Button));
+        Button button = offer.GetComponent<Button>();
         Frames();
+        Assert.Equal(Color.white, offer.priceLab.color);
 
         button.onClick.Invoke();
         button.onClick.Invoke();
         Assert.Equal(3, EnergySetter.energyAmount);
         Assert.Equal(3, GuiManager.hardCoins);
+        Assert.Equal(Color.red, offer.priceLab.color);
     }
 
     [Fact]
@@ -111,6 +114,10 @@ public class ShopTests : Play
         Assert.Equal("180", setter.priceText.text);
         Assert.Equal("180", popUp.openNowPrice.text);
         Assert.StartsWith("02:59:", setter.timeText.text);
+        setter.buttons[0].onClick.Invoke();
+        Assert.False(popUp.actionButton.gameObject.activeSelf);
+        Assert.True(popUp.openNowButton.transform.parent.gameObject.activeSelf);
+        Assert.Equal("Rare Pack", popUp.title.text);
 
         GuiManager.hardCoins = 200;
         int cards = CardsOwned();
