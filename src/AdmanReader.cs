@@ -145,6 +145,10 @@ public class AdmanReader : MonoBehaviour
 	{
 		if(readBanner && readRewarded && readFullScreen)
 		{
+			if(version < sheetVersion)
+			{
+				version = sheetVersion;
+			}
 			CastRead();
 		}
 	}
@@ -196,7 +200,7 @@ public class AdmanReader : MonoBehaviour
             int gotVersion = System.Convert.ToInt32(value);
             if (version < gotVersion)
             {
-                version = gotVersion;
+                sheetVersion = gotVersion;
                 DownloadData();
             }
             else
@@ -266,7 +270,7 @@ public class AdmanReader : MonoBehaviour
     {
 		if(pos.IsEqual(time_pos))
 		{
-			time = float.Parse(value);
+			time = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 			PlayerPrefs.SetFloat(time_key, time);
 		}
 
@@ -291,6 +295,7 @@ public class AdmanReader : MonoBehaviour
             } 
             else 
             {
+                PlayerPrefs.SetString(fullScreenMediation_key + (pos.row - fullScreenMediationFirst_pos.row).ToString(), value);
                 readFullScreen = true;
             }
         }
@@ -313,6 +318,7 @@ public class AdmanReader : MonoBehaviour
             } 
             else 
             {
+                PlayerPrefs.SetString(rewardedMediation_key + (pos.row - rewardedMediationFirst_pos.row).ToString(), value);
                 readRewarded = true;
             }
         }
@@ -335,6 +341,7 @@ public class AdmanReader : MonoBehaviour
             } 
             else 
             {
+                PlayerPrefs.SetString(bannerMediation_key + (pos.row - bannerMediationFirst_pos.row).ToString(), value);
                 readBanner = true;
             }
         } 

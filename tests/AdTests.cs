@@ -38,11 +38,15 @@ public class AdTests : Play
         reshow();
         Assert.False(Logged("Show Interstitial, label=Admob"));
 
-        Seconds(5f);
-        reshow();
-        Assert.True(Logged("EasyMobile shows a AdMob interstitial"));
+        Seconds(2f);
         Make<AdmanButtons>().ShowNetworkB();
         Assert.True(Logged("Show Interstitial, label=UnityAds"));
+        Seconds(3.5f);
+        reshow();
+        Assert.False(Logged("EasyMobile shows a AdMob interstitial"));
+        Seconds(2f);
+        reshow();
+        Assert.True(Logged("EasyMobile shows a AdMob interstitial"));
 
         SerializationManager.SaveFile("topsecret", true);
         Seconds(5f);

@@ -39,8 +39,11 @@ public class BootTests : Play, IDisposable
     }
 
     [Fact]
-    public void TheSameVersionAgainLoadsTheCachedLists()
+    public void TheSameVersionAgainLoadsTheListsOfTheLastDownload()
     {
+        Boot(AdmanSheet(1, "12", new[] { "admob" }, new[] { "unityAds", "admob" }, new[] { "admob" }));
+        Seconds(1f);
+        EngineHost.Reset();
         Boot(AdmanSheet(2, "12", new[] { "admob" }, new[] { "unityAds" }, new[] { "admob" }));
         Seconds(1f);
         EngineHost.Reset();

@@ -306,6 +306,11 @@ namespace UnityEngine
             invocations.Add(new Invocation { owner = owner, method = method, time = Time.time + delay });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invocations.RemoveAll(i => i.owner == owner && i.method == method);
+        }
+
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)

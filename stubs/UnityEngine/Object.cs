@@ -195,6 +195,8 @@ namespace UnityEngine
         }
 
         public void Invoke(string methodName, float time) { EngineHost.Invoke(this, methodName, time); }
+
+        public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
     }
 
     public class ScriptableObject : Object { }
