@@ -3,6 +3,7 @@ using UnityEngine;
 public class CustomAnchor : MonoBehaviour
 {
     private RectTransform currentRT;
+    private Vector2 ownSize;
     [Header("Position")]
     public RectTransform positionReference;
 
@@ -15,6 +16,7 @@ public class CustomAnchor : MonoBehaviour
     void Awake()
     {
         currentRT = gameObject.GetComponent<RectTransform>();
+        ownSize = currentRT.sizeDelta;
     }
 
     /// <summary>
@@ -25,10 +27,9 @@ public class CustomAnchor : MonoBehaviour
         if (positionReference != null)
             currentRT.position = positionReference.position;
 
-        // With no reference, the factor scales this rect's own current size, and does so again
-        // every frame.
-        float x = widthReference != null ? widthReference.sizeDelta.x * widthFactor : currentRT.sizeDelta.x * widthFactor;
-        float y = heightReference != null ? heightReference.sizeDelta.y * heightFactor: currentRT.sizeDelta.y * heightFactor;
+        // With no reference, the factor scales this rect's own size as it stood at Awake.
+        float x = widthReference != null ? widthReference.sizeDelta.x * widthFactor : ownSize.x * widthFactor;
+        float y = heightReference != null ? heightReference.sizeDelta.y * heightFactor: ownSize.y * heightFactor;
         currentRT.sizeDelta = new Vector2(x, y);
     }
 }

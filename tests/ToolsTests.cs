@@ -54,10 +54,9 @@ public class ToolsTests : Play
         RectTransform reference = new GameObject("Reference", typeof(RectTransform)).GetComponent<RectTransform>();
         reference.position = new Vector3(3, 4, 0);
         reference.sizeDelta = new Vector2(100, 50);
-        CustomAnchor anchor = Make<CustomAnchor>(a => { a.positionReference = a.widthReference = reference; a.widthFactor = 0.5f; a.heightFactor = 2f; }, typeof(RectTransform));
+        CustomAnchor anchor = Make<CustomAnchor>(a => { a.positionReference = a.widthReference = reference; a.widthFactor = 0.5f; a.heightFactor = 2f; a.GetComponent<RectTransform>().sizeDelta = new Vector2(10, 10); }, typeof(RectTransform));
         RectTransform own = anchor.GetComponent<RectTransform>();
-        own.sizeDelta = new Vector2(10, 10);
-        Frames();
+        Frames(3);
 
         Assert.Equal(reference.position, own.position);
         Assert.Equal(50f, own.sizeDelta.x);
