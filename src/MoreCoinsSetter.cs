@@ -22,6 +22,9 @@ public class MoreCoinsSetter : MonoBehaviour
     public Text changeButtonText;
     #endregion
 
+    // Set only by this panel's watch button, so ads shown elsewhere pay nothing here.
+    private bool active;
+
 
 
     #region Monobehaviour
@@ -35,13 +38,14 @@ public class MoreCoinsSetter : MonoBehaviour
     {
         SetSkin();
         GuiManager.OnChangeCoins += SetSkin;
-        // Reacts to every ad reward while enabled, since no flag ties it to this screen's ad.
+        GuiManager.OnChangeHardCoins += SetSkin;
         Adman.OnGetReward += GetReward;
     }
 
     void OnDisable()
     {
         GuiManager.OnChangeCoins -= SetSkin;
+        GuiManager.OnChangeHardCoins -= SetSkin;
         Adman.OnGetReward -= GetReward;
     }
     #endregion
@@ -52,8 +56,8 @@ public class MoreCoinsSetter : MonoBehaviour
     void SetSkin()
     {
         watchAmountText.text = watchAmount.ToString();
-        // Ad availability is read only on enable and on coin changes, so the sprite can fall out
-        // of date.
+        // Ad availability is read only on enable and on coin or gold changes, so the sprite can
+        // fall out of date.
         watchButton.sprite = Resources.Load<Sprite>( "UIReferences/" + ( ( Adman.instance.CheckRewardedAdIsReady() ) ? "ButtonGood" : "ButtonBad" ) );
         changeAmountText.text = changeAmount.ToString();
         changeButton.sprite = Resources.Load<Sprite>( "UIReferences/" + ( ( GuiManager.hardCoins >= changePrice ) ? "ButtonGood" : "ButtonBad" ) );
@@ -65,6 +69,7 @@ public class MoreCoinsSetter : MonoBehaviour
         if( !Adman.instance.CheckRewardedAdIsReady() )
             return;
 
+        active = true;
         Adman.instance.ShowRewardedAd();
 
         AnalyticsManager.instance.SendEvent( "VideoReward", "GetCoins", string.Empty, -1 );
@@ -72,6 +77,10 @@ public class MoreCoinsSetter : MonoBehaviour
 
     void GetReward()
     {
+        if( !active )
+            return;
+
+        active = false;
         GuiManager.coins += watchAmount;
         MsgManager.SendMsg( "Congratulations, you have obtained " + watchAmount + " COINS." );
     }

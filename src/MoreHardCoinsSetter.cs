@@ -18,6 +18,9 @@ public class MoreHardCoinsSetter : MonoBehaviour {
 	public Image changeButton;
 	public Text changeButtonText;
 
+	// Set only by this panel's watch button, so ads shown elsewhere pay nothing here.
+	private bool active;
+
 	void Start() {
 		watchButton.GetComponent<Button>().onClick.AddListener (WatchButton);
 		changeButton.GetComponent<Button>().onClick.AddListener (ChangeButton);
@@ -29,13 +32,13 @@ public class MoreHardCoinsSetter : MonoBehaviour {
 	void OnEnable(){
 		SetSkin ();
 		GuiManager.OnChangeHardCoins += SetSkin;
-		// Reward events reach every enabled listener, so only enable this panel while its video is
-		// the one being shown.
+		GuiManager.OnChangeCoins += SetSkin;
 		Adman.OnGetReward += GetReward;
 	}
 
 	void OnDisable(){
 		GuiManager.OnChangeHardCoins -= SetSkin;
+		GuiManager.OnChangeCoins -= SetSkin;
 		Adman.OnGetReward -= GetReward;
 	}
 
@@ -55,11 +58,16 @@ public class MoreHardCoinsSetter : MonoBehaviour {
 		if (!Adman.instance.CheckRewardedAdIsReady()) 
 			return;
 		
+		active = true;
 		Adman.instance.ShowRewardedAd ();
 		AnalyticsManager.instance.SendEvent ("VideoReward", "GetHardCoins", string.Empty);
 	}
 
 	void GetReward(){
+		if (!active)
+			return;
+
+		active = false;
 		// Gold is granted here, on the reward callback, not when the video is requested.
 		GuiManager.hardCoins += watchAmount;
 		MsgManager.SendMsg ("Congratulations, you have obtained " + watchAmount + " GOLD.");

@@ -79,9 +79,12 @@ public class ShopTests : Play
         Assert.Equal(0, GuiManager.hardCoins);
         coins.watchButton.GetComponent<Button>().onClick.Invoke();
         Assert.Equal(250, GuiManager.coins);
-        Assert.Equal(5, GuiManager.hardCoins);
+        Assert.Equal(0, GuiManager.hardCoins);
 
         gold.changeButton.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(100, GuiManager.coins);
+        Assert.Equal(3, GuiManager.hardCoins);
+        gold.watchButton.GetComponent<Button>().onClick.Invoke();
         Assert.Equal(100, GuiManager.coins);
         Assert.Equal(8, GuiManager.hardCoins);
     }
