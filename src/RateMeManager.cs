@@ -55,7 +55,7 @@ public class RateMeManager : MonoBehaviour {
     }
 
     public void OnChangeBaseEventData(BaseEventData data){
-        OnChangeToggle(data.selectedObject.GetComponent<Toggle>());
+        OnChangeToggle(((PointerEventData)data).pointerEnter.GetComponentInParent<Toggle>());
     }
 
     public void OnChangeToggle(Toggle current){

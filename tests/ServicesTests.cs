@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using EasyMobile;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -103,7 +105,7 @@ public class ServicesTests : Play
     {
         GameObject panel = new GameObject("RateMe");
         var stars = new List<Toggle>();
-        for (int i = 0; i < 5; i++) stars.Add(Make<Toggle>(t => t.isOn = false));
+        for (int i = 0; i < 5; i++) stars.Add(Make<Toggle>(t => { t.name = "Star" + i; t.isOn = false; }));
         stars[0].isOn = true;
         Button rate = Make<Button>(), later = Make<Button>();
         Make<RateMeManager>(r => { r.rateMePanel = panel; r.starsToggles = stars; r.rateButton = rate; r.laterButton = later; });
@@ -122,6 +124,13 @@ public class ServicesTests : Play
         panel.SetActive(true);
         later.onClick.Invoke();
         Assert.False(panel.activeSelf);
+
+        GameObject checkmark = new GameObject("Checkmark");
+        checkmark.transform.SetParent(stars[3].transform);
+        stars[2].isOn = false;
+        stars[4].isOn = true;
+        stars[3].GetComponent<EventTrigger>().triggers[0].callback.Invoke(new PointerEventData { pointerEnter = checkmark });
+        Assert.Equal(new[] { true, true, true, false, false }, stars.Select(star => star.isOn));
     }
 
     [Fact]

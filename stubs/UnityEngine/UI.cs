@@ -42,6 +42,11 @@ namespace UnityEngine.EventSystems
         public GameObject selectedObject;
     }
 
+    public class PointerEventData : BaseEventData
+    {
+        public GameObject pointerEnter;
+    }
+
     public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
 
     public class EventTrigger : Behaviour
