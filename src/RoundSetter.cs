@@ -39,6 +39,7 @@ public class RoundSetter : MonoBehaviour
         RoundManager.OnEndCombat -= CheckEndRound;
         clock.OnFinishWait -= CheckEndTime;
         Adman.OnGetReward -= GetRevivalFull;
+        EasyMobile.Advertising.RewardedAdSkipped -= RewardedAdSkipped;
     }
 
     void Start()

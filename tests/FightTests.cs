@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DynamicShadowProjector;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -252,6 +253,8 @@ public class FightTests : Play
         Seconds(3f);
         Assert.Equal(25, player.currentLife);
         Assert.False(RoundManager.stop);
+        var skipped = (System.Delegate)typeof(EasyMobile.Advertising).GetField("RewardedAdSkipped", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        Assert.Equal(new[] { round }, skipped.GetInvocationList().Select(handler => handler.Target).OfType<RoundSetter>());
 
         player.DoDamage(player.life);
         Seconds(1.5f);
