@@ -38,14 +38,14 @@ public class GoSheets : MonoBehaviour {
 			string[] lines = sheet.Split(new char[] { '\n' });
 			List<string[]> cells = new List<string[]>();
 			foreach (string line in lines) {
-				string[] lineCells = line.Split(new char[] { '\t' });
+				string[] lineCells = line.TrimEnd('\r').Split(new char[] { '\t' });
 				cells.Add(lineCells);
 			}
 
 			if (cells.Count > 0) {
 				// Indices are 1-based; out-of-range cells, an empty sheet or a failed download all
 				// report an empty string.
-				if (cells.Count >= row && cells[0].Length >= column) {
+				if (cells.Count >= row && cells[row - 1].Length >= column) {
 					method(url, column, row, cells[row - 1][column - 1]);
 				} else {
 					method(url, column, row, string.Empty);

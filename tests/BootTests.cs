@@ -58,6 +58,18 @@ public class BootTests : Play, IDisposable
     }
 
     [Fact]
+    public void ACellPastTheEndOfAShortRowReadsAsEmpty()
+    {
+        string path = Path.Combine(Application.persistentDataPath, "short.tsv");
+        File.WriteAllText(path, "version\t\ttime\n2\n");
+        var values = new List<string>();
+        Make<GoSheets>().GetCell(new Uri(path).AbsoluteUri, 3, 2, (url, column, row, value) => values.Add(value));
+        Frames(2);
+
+        Assert.Equal(new[] { string.Empty }, values);
+    }
+
+    [Fact]
     public void OfflineTheInternetRequiredLineShowsAndInitIsTriedAgain()
     {
         EngineHost.internetReachability = NetworkReachability.NotReachable;
