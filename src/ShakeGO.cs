@@ -9,6 +9,8 @@ public class ShakeGO : MonoBehaviour
     public float duration;
     public float magnitude;
     private Transform miTransform;
+    private Vector3 originalCamPos;
+    private bool shaking;
 
     // ----------------------------------------------------
     public delegate void Delegator();
@@ -36,6 +38,7 @@ public class ShakeGO : MonoBehaviour
     public void ShakeIt()
     {
         miTransform = transform;
+        StopCoroutine("Shake");
         StartCoroutine("Shake");
     }
 
@@ -44,6 +47,7 @@ public class ShakeGO : MonoBehaviour
         duration = _d;
         magnitude = _m;
         miTransform = transform;
+        StopCoroutine("Shake");
         StartCoroutine("Shake");
     }
 
@@ -51,7 +55,10 @@ public class ShakeGO : MonoBehaviour
     {
         float elapsed = 0.0f;
 
-        Vector3 originalCamPos = miTransform.localPosition;
+        // A shake that restarts a running one keeps the position from before the first.
+        if (!shaking)
+            originalCamPos = miTransform.localPosition;
+        shaking = true;
 
         while (elapsed < duration)
         {
@@ -75,5 +82,6 @@ public class ShakeGO : MonoBehaviour
         }
 
         miTransform.localPosition = originalCamPos;
+        shaking = false;
     }
 }

@@ -175,6 +175,7 @@ public class FightTests : Play
         Assert.NotNull(GameObject.Find("Hit(Clone)"));
         Frames();
         Assert.NotEqual(view, camera.transform.localPosition);
+        ShakeGO.DoShake();
         Seconds(0.5f);
         Assert.Equal(view, camera.transform.localPosition);
 

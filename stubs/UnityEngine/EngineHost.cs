@@ -325,6 +325,11 @@ namespace UnityEngine
             return coroutine;
         }
 
+        internal static void StopCoroutine(MonoBehaviour owner, string method)
+        {
+            coroutines.RemoveAll(co => co.owner == owner && co.method == method);
+        }
+
         static void Step(Coroutine co)
         {
             while (co.stack.Count > 0)
@@ -376,6 +381,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
+        internal string method;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal int frame;

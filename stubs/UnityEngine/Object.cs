@@ -191,8 +191,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)EngineHost.FindMethod(GetType(), methodName).Invoke(this, null));
+            Coroutine coroutine = StartCoroutine((IEnumerator)EngineHost.FindMethod(GetType(), methodName).Invoke(this, null));
+            if (coroutine != null) coroutine.method = methodName;
+            return coroutine;
         }
+
+        public void StopCoroutine(string methodName) { EngineHost.StopCoroutine(this, methodName); }
 
         public void Invoke(string methodName, float time) { EngineHost.Invoke(this, methodName, time); }
 
