@@ -125,7 +125,7 @@ public class SentencesReader : MonoBehaviour {
 			phrase = wordList[idPhrase];
 			// "#NL#" in the file stands for a line break in the text.
 			phrase = phrase.Replace("#NL#", "\n");
-			phraseSplit = phrase.Split(new char[] {'|'}, System.StringSplitOptions.RemoveEmptyEntries);
+			phraseSplit = phrase.Split(new char[] {'|'});
 		}
 		
         //Verify that the file contains the language asked
