@@ -49,9 +49,11 @@ public class EnergySetter : MonoBehaviour
 
         if(energyAmount <= 0)
         {
-            // The faded color is never set back, so refills gained later do not restore the
-            // button's look.
             gameObject.GetComponent<Image>().color = new Color32(255,255,255,90);
+        }
+        else
+        {
+            gameObject.GetComponent<Image>().color = new Color32(255,255,255,255);
         }
     }
 }

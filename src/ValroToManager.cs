@@ -200,6 +200,9 @@ public class ValroToManager : MonoBehaviour {
 	/// index and advances it for next time.
 	/// </summary>
 	public void LoadAd() {
+		if (currentInterstitial != defaultInterstitial) {
+			Destroy(currentInterstitial);
+		}
 		currentInterstitial = defaultInterstitial;
 		currentUrl = defaultUrl;
 
@@ -211,14 +214,14 @@ public class ValroToManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The texture is swapped in only when the download yields one; otherwise the default image
-	/// stays.
+	/// The texture is swapped in only when the download succeeds and yields one; otherwise the
+	/// default image stays.
 	/// </summary>
 	IEnumerator GetTexture(string textureUrl) {
 		WWW www = new WWW(textureUrl);
 		yield return www;
 
-		if (www.texture != null) {
+		if (string.IsNullOrEmpty(www.error) && www.texture != null) {
 			currentInterstitial = www.texture;
 			RecalculateCords();
 		}

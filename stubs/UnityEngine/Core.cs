@@ -118,7 +118,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Downloads a file:// or http(s):// address; a failed download gives an empty text and no texture.</summary>
+    /// <summary>Downloads a file:// or http(s):// address; a failed download gives an error, an empty text and no texture.</summary>
     public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -135,6 +135,7 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !isDone; } }
         byte[] bytes { get { return download.IsCompletedSuccessfully ? download.Result : new byte[0]; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+        public string error { get { return download.IsFaulted ? download.Exception.InnerException.Message : null; } }
         public Texture2D texture { get { return Texture2D.FromPng(bytes); } }
     }
 
