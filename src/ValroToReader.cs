@@ -158,6 +158,9 @@ public class ValroToReader : MonoBehaviour {
 
 	private void CheckRead() {
 		if(readAndroidValues && readIosValues && readTextures && readAndroidUrls && readIosUrls) {
+			if(version < sheetVersion) {
+				version = sheetVersion;
+			}
 			SetKrakenList();
 		}
 	}
@@ -206,7 +209,7 @@ public class ValroToReader : MonoBehaviour {
 			int _version = System.Convert.ToInt32(value);
 
 			if(version < _version) {
-				version = _version;
+				sheetVersion = _version;
 				// New data makes the old stored index meaningless, so rotation restarts from the
 				// first ad.
 				ValroToManager.index = 0;
