@@ -200,7 +200,7 @@ public class ValroToManager : MonoBehaviour {
 	/// index and advances it for next time.
 	/// </summary>
 	public void LoadAd() {
-		if (currentInterstitial != defaultInterstitial) {
+		if (currentInterstitial != null && currentInterstitial != defaultInterstitial) {
 			Destroy(currentInterstitial);
 		}
 		currentInterstitial = defaultInterstitial;
