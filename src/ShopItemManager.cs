@@ -56,13 +56,13 @@ public class ShopItemManager : MonoBehaviour
     /// </summary>
     public int GetCurrentPriceForOneCard()
     {
-        int Price = GuiManager.GetCardById(cardId).price;
-        int sum = Price;
+        int price = GuiManager.GetCardById(cardId).price;
+        int basePrice = price;
         for (int i = 0; i < maxStock - currentStock; i++)
         {
-            Price += sum;
+            price += basePrice;
         }
-        return Price;
+        return price;
     }
 
     /// <summary>
@@ -71,15 +71,15 @@ public class ShopItemManager : MonoBehaviour
     /// </summary>
     private int GetCurrentPriceForTotalStock(int stock)
     {
-        int Price = GuiManager.GetCardById(cardId).price;
-        int sum = Price;
-        int i = sum;
-        for (int isum = 0; isum < stock - 1; isum++)
+        int price = GuiManager.GetCardById(cardId).price;
+        int basePrice = price;
+        int total = basePrice;
+        for (int i = 0; i < stock - 1; i++)
         {
-            Price += sum;
-            i += Price;
+            price += basePrice;
+            total += price;
         }
-        return i;
+        return total;
     }
 
     public void BuyOneCard()
@@ -88,10 +88,10 @@ public class ShopItemManager : MonoBehaviour
         if (GuiManager.coins >= buyPrice && currentStock > 0)
         {
             GuiManager.coins -= buyPrice;
-            GuiManager.GetCardById(cardId).amount++; ;
+            GuiManager.GetCardById(cardId).amount++;
             // Keeps currentPriceStock equal to the cost of the remaining cards. In the example, 60
             // - 10 = 50 = 20 + 30, so BuyAllStock charges only what is left.
-            currentPriceStock -= buyPrice; ;
+            currentPriceStock -= buyPrice;
             currentStock--;
             NotifyChangeProperties();
             AnalyticsManager.instance.SendEvent("Shop", "BuyOne " + cardId, string.Empty, -1);
