@@ -34,7 +34,7 @@ public class ValroToReader : MonoBehaviour {
 		}
 
 		public static IComparer<AdKraken> sortAdGroups() {
-			return (IComparer<AdKraken>) new Comparator();
+			return new Comparator();
 		}
 	}
 
@@ -237,19 +237,19 @@ public class ValroToReader : MonoBehaviour {
 
 	//Load from Playerprefs
 	void LoadSavedData() {
-		androidValues = (LoadColumn(androidValues_key));
+		androidValues = LoadColumn(androidValues_key);
 		readAndroidValues = true;
 
-		iosValues = (LoadColumn(iosValues_key));
+		iosValues = LoadColumn(iosValues_key);
 		readIosValues = true;
 
-		textures = (LoadColumn(testures_key));
+		textures = LoadColumn(testures_key);
 		readTextures = true;
 
-		androidUrls = (LoadColumn(androidUrls_key));
+		androidUrls = LoadColumn(androidUrls_key);
 		readAndroidUrls = true;
 
-		iosUrls = (LoadColumn(iosUrls_key));
+		iosUrls = LoadColumn(iosUrls_key);
 		readIosUrls = true;
 	}
 
@@ -309,7 +309,7 @@ public class ValroToReader : MonoBehaviour {
 			} else {
 				readIosValues = true;
 
-				int index = pos.row - androidValues_firstPos.row;
+				int index = pos.row - iosValues_firstPos.row;
 				PlayerPrefs.SetString((iosValues_key + index), value);
 			}
 		}
@@ -328,7 +328,7 @@ public class ValroToReader : MonoBehaviour {
 			} else {
 				readTextures = true;
 
-				int index = pos.row - androidValues_firstPos.row;
+				int index = pos.row - textures_firstPos.row;
 				PlayerPrefs.SetString((testures_key + index), value);
 			}
 		}
@@ -348,7 +348,7 @@ public class ValroToReader : MonoBehaviour {
 			} else {
 				readAndroidUrls = true;
 
-				int index = pos.row - androidValues_firstPos.row;
+				int index = pos.row - androidUrls_firstPos.row;
 				PlayerPrefs.SetString((androidUrls_key + index), value);
 			}
 		}
@@ -368,7 +368,7 @@ public class ValroToReader : MonoBehaviour {
 			} else {
 				readIosUrls = true;
 
-				int index = pos.row - androidValues_firstPos.row;
+				int index = pos.row - iosUrls_firstPos.row;
 				PlayerPrefs.SetString((iosUrls_key + index), value);
 			}
 		}
