@@ -111,15 +111,15 @@ public class RoundSetter : MonoBehaviour
         // 4 is kept whenever none of the player-win cases below match.
         var showAward = 4;
 
-        if (RoundManager.playerWins >= 2 && RoundManager.cpuWins <= 0)
+        if (RoundManager.playerWins >= RoundManager.maxRounds && RoundManager.cpuWins <= 0)
         {
             showAward = 1;
         }
-        else if (RoundManager.playerWins >= 2 && RoundManager.cpuWins.Equals(1) && !RoundManager.revival)
+        else if (RoundManager.playerWins >= RoundManager.maxRounds && RoundManager.cpuWins.Equals(1) && !RoundManager.revival)
         {
             showAward = 2;
         }
-        else if (RoundManager.playerWins >= 2 && RoundManager.cpuWins.Equals(1) && RoundManager.revival)
+        else if (RoundManager.playerWins >= RoundManager.maxRounds && RoundManager.cpuWins.Equals(1) && RoundManager.revival)
         {
             showAward = 3;
         }

@@ -45,9 +45,9 @@ public class SkinSetter : MonoBehaviour {
 			models [i].SetActive (((int)skin.model) == i);
 		}
 
-		// Model 0 picks from subModels1 and Boxer from subModels2; other models get no sub-model
+		// UFC picks from subModels1 and Boxer from subModels2; other models get no sub-model
 		// change or notification.
-		if (((int)skin.model) == 0) {
+		if (skin.model == SkinInfo.Models.UFC) {
 			for (int i = 0; i < subModels1.Count; i++) {
 				subModels1 [i].SetActive (i == skin.index);
 				if (i == skin.index) {
