@@ -89,7 +89,7 @@ public class BuyPopUpSetter : MonoBehaviour
         level.text = card.level.ToString();
         amount.text = card.amount + "/" + card.GetRequiredAmount();
         // The bar reads past full when amount exceeds the required count; fillAmount clamps to 1.
-        bar.fillAmount = (float) card.amount / (float) card.GetRequiredAmount();
+        bar.fillAmount = (float) card.amount / card.GetRequiredAmount();
 
         // Set Icons
         foreach( Image img in icons )

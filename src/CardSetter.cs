@@ -81,7 +81,7 @@ public class CardSetter : MonoBehaviour
         cardName.text = card.cardName;
 
         // Set Amount
-        bar.fillAmount = (float) card.amount / (float) card.GetRequiredAmount();
+        bar.fillAmount = (float) card.amount / card.GetRequiredAmount();
         amount.text = card.amount + "/" + card.GetRequiredAmount();
         // The progress bar hides once the card can upgrade, so the button takes its place;
         // pack-opening widgets (with amountOfCards) always keep it.

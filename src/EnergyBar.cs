@@ -14,6 +14,6 @@ public class EnergyBar : MonoBehaviour
     void Update()
     {
         // Ratio of 0..1; energy must be non-zero.
-        slider.fillAmount = (float) boxer.currentEnergy / (float) boxer.energy;
+        slider.fillAmount = (float) boxer.currentEnergy / boxer.energy;
     }
 }

@@ -14,7 +14,7 @@ public class LifeBar : MonoBehaviour
     void Update()
     {
         // Ratio of 0..1; life must be non-zero.
-        slider.fillAmount = (float) boxer.currentLife / (float) boxer.life;
+        slider.fillAmount = (float) boxer.currentLife / boxer.life;
     }
 
 }

@@ -24,6 +24,6 @@ public class PlayerPxBarSetter : MonoBehaviour {
 
 	void SetValue(){
 		// Float division keeps the fraction; integer division would give 0 until the bar is full.
-		myImg.fillAmount = (float)GuiManager.playerPx / (float)GuiManager.CalculateRequirePx ();
+		myImg.fillAmount = (float)GuiManager.playerPx / GuiManager.CalculateRequirePx ();
 	}
 }

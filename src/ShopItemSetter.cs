@@ -48,7 +48,7 @@ public class ShopItemSetter : MonoBehaviour {
 		level.text = cardTemp.level.ToString ();
 		amount.text = cardTemp.amount + "/" + cardTemp.GetRequiredAmount ();
 		// Float division gives a fraction: 3 of 10 cards fills 0.3 of the bar.
-		bar.fillAmount = (float)cardTemp.amount / (float)cardTemp.GetRequiredAmount ();
+		bar.fillAmount = (float)cardTemp.amount / cardTemp.GetRequiredAmount ();
 		price.text = shopItem.GetCurrentPriceForOneCard ().ToString ();
 	}
 
