@@ -33,8 +33,7 @@ public class AnalyticsManager: MonoBehaviour {
 	/// data.
 	/// </summary>
 	public void SendEvent(string category, string action, string label = "", int value = -1) {
-		Dictionary<string, object> data; 
-		data = new Dictionary<string, object>() { {"action", action} };
+		Dictionary<string, object> data = new Dictionary<string, object>() { {"action", action} };
 
 		if (label != string.Empty) {
 			data.Add("label", label);

@@ -34,12 +34,10 @@ public class ClockManager : MonoBehaviour {
     public bool notified
     {
         get {
-            bool value = (PlayerPrefs.GetInt("notified"+clockName, 0) != 0) ? true : false;
-            return value;
+            return PlayerPrefs.GetInt("notified"+clockName, 0) != 0;
         }
         set {
-            int valueConverted = value ? 1 : 0;
-            PlayerPrefs.SetInt("notified"+clockName, valueConverted);
+            PlayerPrefs.SetInt("notified"+clockName, value ? 1 : 0);
         }
     }
 

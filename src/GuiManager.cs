@@ -102,7 +102,7 @@ public static class GuiManager
 	{
 		get
 		{
-			return  SerializationManager.ReadFileInt("rank", 0); ;
+			return  SerializationManager.ReadFileInt("rank", 0);
 		}
 		set
 		{            

@@ -43,23 +43,19 @@ public class ItemInfo : ScriptableObject
 		get
 		{
 			bool defaultValue = unlockedAtStart || selectedAtStart;
-			bool oldValue = SerializationManager.ReadFileBool("unlocked_" + id, defaultValue);
-
-			return oldValue;
+			return SerializationManager.ReadFileBool("unlocked_" + id, defaultValue);
 		}
 		set
 		{	
 			bool defaultValue = unlockedAtStart || selectedAtStart;
 			bool oldValue = SerializationManager.ReadFileBool("unlocked_" + id, defaultValue);
-			bool newValue = value;
-            
 			// The boxer alert fires only on a transition from locked to unlocked.
-			if(!oldValue && newValue)
+			if(!oldValue && value)
 			{                
                 AlertManager.AddBoxer(id);			
 			}
     
-            SerializationManager.SaveFile("unlocked_" + id, newValue);
+            SerializationManager.SaveFile("unlocked_" + id, value);
 		}
 	}
 

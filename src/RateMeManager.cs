@@ -75,8 +75,8 @@ public class RateMeManager : MonoBehaviour {
 
     public void CountStars(bool b){
         int number = 0;
-        for (int toggles = 0; toggles < starsToggles.Count; toggles++){
-            if (starsToggles[toggles].isOn)
+        for (int i = 0; i < starsToggles.Count; i++){
+            if (starsToggles[i].isOn)
                 number++;
         }
         currentRate = number;
@@ -84,8 +84,7 @@ public class RateMeManager : MonoBehaviour {
 
     public void ButtonRate(){
 		
-        string url = string.Empty;
-        url = "https://play.google.com/store/apps/details?id=" + Application.identifier;
+        string url = "https://play.google.com/store/apps/details?id=" + Application.identifier;
         rateMePanel.SetActive(false);
         if (currentRate >= starsRequired)
             Application.OpenURL(url);

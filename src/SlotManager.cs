@@ -223,8 +223,7 @@ public class SlotManager : MonoBehaviour
 
     public int CalculatePriceToOpenNow()
     {
-        int price = Convert.ToInt32(clock.timeLeft.TotalMinutes);
-        return price;
+        return Convert.ToInt32(clock.timeLeft.TotalMinutes);
     }
 
     public enum slotStates

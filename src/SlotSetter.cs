@@ -45,14 +45,14 @@ public class SlotSetter : MonoBehaviour {
 	}
 
 	void SetSlot(){
-		BoosterPackInfo temp = null;
+		BoosterPackInfo packInfo = null;
 
 		// "none" marks a slot holding no pack; looking it up would fail.
 		if (slotManager.boosterPackInfoId != "none") {
-			temp = GuiManager.GetBoosterPackById (slotManager.boosterPackInfoId);
+			packInfo = GuiManager.GetBoosterPackById (slotManager.boosterPackInfoId);
 
 			foreach (Image icon in icons) {
-				icon.sprite = temp.icon;
+				icon.sprite = packInfo.icon;
 			}
 
 			if (slotManager.slotState == SlotManager.slotStates.Working) {
