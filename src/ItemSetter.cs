@@ -47,14 +47,14 @@ public class ItemSetter : MonoBehaviour
     {
         if( isMainA )
         {
-            ItemInfo mainBike = GetSelectedBike();
-            NotifyInitSelect( mainBike.id );
+            ItemInfo mainItemA = GetSelectedItemA();
+            NotifyInitSelect( mainItemA.id );
         }
         else
             if( isMainB )
             {
-                ItemInfo mainRider = GetSelectedRider();
-                NotifyInitSelect( mainRider.id );
+                ItemInfo mainItemB = GetSelectedItemB();
+                NotifyInitSelect( mainItemB.id );
             }
     }
 
@@ -113,10 +113,10 @@ public class ItemSetter : MonoBehaviour
     void SetSkin()
     {
         if( isMainA )
-            item = GetSelectedBike();
+            item = GetSelectedItemA();
         else
             if( isMainB )
-                item = GetSelectedRider();
+                item = GetSelectedItemB();
 
         icon.sprite = item.icon;
 
@@ -152,7 +152,7 @@ public class ItemSetter : MonoBehaviour
 
 
     #region Static Local Methods
-    public static ItemInfo GetSelectedBike()
+    public static ItemInfo GetSelectedItemA()
     {
         ItemInfo itemInfo = null;
 
@@ -168,7 +168,7 @@ public class ItemSetter : MonoBehaviour
         return itemInfo;
     }
 
-    public static ItemInfo GetSelectedRider()
+    public static ItemInfo GetSelectedItemB()
     {
         ItemInfo itemInfo = null;
 

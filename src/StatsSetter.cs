@@ -30,8 +30,8 @@ public class StatsSetter : MonoBehaviour {
 	/// The bike is read before the rider, then the result is applied.
 	/// </summary>
 	void SetStat(){
-		GetStat (ItemSetter.GetSelectedBike ());
-		GetStat (ItemSetter.GetSelectedRider ());
+		GetStat (ItemSetter.GetSelectedItemA ());
+		GetStat (ItemSetter.GetSelectedItemB ());
 
 		Apply ();
 	}

@@ -116,8 +116,8 @@ public class MenuTests : Play
         Assert.Same(Boxer(0), GuiManager.GetSelectedBoxer());
         Boxer(1).unlocked = true;
         second.button.onClick.Invoke();
-        Assert.Same(Boxer(1), ItemSetter.GetSelectedBike());
-        Assert.Same(Boxer(1), ItemSetter.GetSelectedRider());
+        Assert.Same(Boxer(1), ItemSetter.GetSelectedItemA());
+        Assert.Same(Boxer(1), ItemSetter.GetSelectedItemB());
         Assert.Equal("Use", second.buttonText.text);
         Assert.Same(Boxer(1).cards[0], mainB.cardSetters[0].card);
     }
