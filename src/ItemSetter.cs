@@ -154,34 +154,12 @@ public class ItemSetter : MonoBehaviour
     #region Static Local Methods
     public static ItemInfo GetSelectedItemA()
     {
-        ItemInfo itemInfo = null;
-
-        foreach( ItemInfo item in GuiManager.items )
-        {
-            if( item.selected == true )
-            {
-                itemInfo = item;
-                break;
-            }
-        }
-
-        return itemInfo;
+        return GuiManager.GetSelectedBoxer();
     }
 
     public static ItemInfo GetSelectedItemB()
     {
-        ItemInfo itemInfo = null;
-
-        foreach( ItemInfo item in GuiManager.items )
-        {
-            if( item.selected == true )
-            {
-                itemInfo = item;
-                break;
-            }
-        }
-
-        return itemInfo;
+        return GuiManager.GetSelectedBoxer();
     }
     #endregion
 }
